@@ -1,4 +1,4 @@
-using ZombieState;
+using static ZombieState;
 
 using UnityEngine;
 

@@ -12,8 +12,8 @@ public class LongJumpMaster : EventMaster
     /// </summary>
     public float legalJumpDistance = 40.0f;
 
-    public float chargeDistance;
-    public float slowMotionTimeScale;
+    public float chargeDistance = 6f;
+    public float slowMotionTimeScale = 0.3f;
     public float jumpLaneLength;
     public UIsingleController fixture;
     public ParticleSystem dust;

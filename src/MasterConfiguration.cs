@@ -6,10 +6,10 @@ using UnityEngine;
 /// </summary>
 public class MasterConfiguration : MonoBehaviour
 {
-    public float slowMotionScaleJump;
-    public float slowMotionScalePole;
-    public float slowMotionScaleJavelin;
-    public float slowMotionScaleHammer;
+    public float slowMotionScaleJump = 0.3f;
+    public float slowMotionScalePole = 0.5f;
+    public float slowMotionScaleJavelin = 0.5f;
+    public float slowMotionScaleHammer = 0.5f;
 
     public void UpdateValues()
     {

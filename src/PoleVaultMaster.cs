@@ -6,11 +6,11 @@ using UnityEngine;
 public class PoleVaultMaster : EventMaster
 {
     public float poleAnchorDistance;
-    public float heightAdjusterRatio;
+    public float heightAdjusterRatio = 0.1f;
 
-    public float startingHeight;
-    public float heightIncrement;
-    public float slowMotionTimeScale;
+    public float startingHeight = 4f;
+    public float heightIncrement = 0.2f;
+    public float slowMotionTimeScale = 0.5f;
 
     public Transform vaultBar;
     public Transform heightAdjusters;

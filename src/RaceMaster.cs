@@ -40,6 +40,10 @@ public class RaceMaster : EventMaster
         speedBoard = uiManager.dataBoardRight;
         
         this.startingLineX = StartingLinePos.position.x;
+        if (GameMaster.CurrentGameMode == GameMaster.GameMode.hurdling110)
+        {
+            SetHurdlesBySenda();
+        }
 
         base.Initialize();
     }

@@ -1,5 +1,5 @@
 using System;
-using RaceRounds;
+using static RaceRounds;
 using UnityEngine;
 using Random = UnityEngine.Random;
 
@@ -61,6 +61,7 @@ public class ZombieAI : MonoBehaviour
 		zombieState = GetComponent<ZombieState>();
 		human = GameMaster.instance.GetHumanPlayer().runningBehaviour;
 		lastSeed = Random.Range(0, 50000);
+		SetVallas();
 	}
 
 	public void LoadIA()

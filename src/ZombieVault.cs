@@ -3,18 +3,18 @@ using UnityEngine;
 public class ZombieVault : MonoBehaviour
 {
 	public float startVaultPos;
-	public AnimationCurve vaultPowerCurve;
-	public float poleLength;
-	public float characterPoleGrabHeight;
+	public AnimationCurve vaultPowerCurve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+	public float poleLength = 4.5f;
+	public float characterPoleGrabHeight = 1f;
 	public AnimationCurve bendingCurve;
 	public float jumpGravity;
-	public Vector2 jumpDirection;
-	public float vaultDuration;
-	public float vaultPowerDuration;
-	public float runToJumpMultiplier;
+	public Vector2 jumpDirection = new Vector2(1f, 2f);
+	public float vaultDuration = 0.8f;
+	public float vaultPowerDuration = 0.6f;
+	public float runToJumpMultiplier = 1f;
 	public float highestVault;
 	public PoleBehaviour poleBehaviour;
-	public float startJumpPos;
+	public float startJumpPos = 31f;
 
 	private float floorLevel;
 	private Vector2 airVelocity;
