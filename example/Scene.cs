@@ -111,7 +111,7 @@ public class Scene
                 for (int i = 0; i < 10; i++)
                 {
                     Hurdle hurdle = Make<Hurdle>("Hurdle", root, 13.72f + 9.14f * i, 2 * lane);
-                    hurdle.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 1f);
+                    hurdle.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(0.3f, 1f);
                     hurdle.senda = lane;
                     hurdle.poss = hurdle.transform.position.x;
                 }

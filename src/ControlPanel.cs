@@ -40,7 +40,7 @@ public class ControlPanel : MonoBehaviour
 	public AnimationCurve staminaCurveBar = AnimationCurve.Linear(0f, 0f, 1f, 1f);
 	public AnimationCurve staminaCurvePenalty = new AnimationCurve(new Keyframe(0f, 0.2f), new Keyframe(0.5f, 1f), new Keyframe(1f, 1f));
 	public AnimationCurve staminaRegenerationCurveBar = AnimationCurve.Constant(0f, 1f, 1f);
-	public float staminaRegen = 0.15f;
+	public float staminaRegen = 0.25f;
 	public float staminaConsume = 0.02f;
 
 	// Long jump

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class HUDControl : MonoBehaviour
 {
-    public bool active;
+    public bool active = true;
 
     public bool TakesInput
     {

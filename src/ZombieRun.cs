@@ -58,11 +58,12 @@ public class ZombieRun : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A tap of a run button. Only the button expected next (either one at first) gains speed.
+	/// A tap of a run button. Only the button expected next (either one at first) gains speed, and
+	/// only while the athlete runs normally.
 	/// </summary>
 	public void Tap(ZombieState.ExpectedInput input)
 	{
-		if (expectedInput != ZombieState.ExpectedInput.None && input != expectedInput)
+		if (currentMode != RunMode.Normal || (expectedInput != ZombieState.ExpectedInput.None && input != expectedInput))
 			return;
 
 		expectedInput = input == ZombieState.ExpectedInput.Left

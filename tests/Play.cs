@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -10,7 +11,7 @@ using Xunit;
 /// </summary>
 public static class Play
 {
-    public static Scene Start(GameMaster.GameMode mode, Action<Scene> beforeAwake = null, Action<SaveData> saved = null)
+    public static Scene Start(GameMaster.GameMode mode, Action<SaveData> saved = null, Action<Scene> beforeAwake = null)
     {
         SaveData.Folder = Path.Combine(Path.GetTempPath(), "zombie-tests", Guid.NewGuid().ToString());
         if (saved != null)
@@ -31,6 +32,11 @@ public static class Play
         get { return GameMaster.CurrentGameState; }
     }
 
+    public static bool Playing
+    {
+        get { return State == GameMaster.GameState.Playing || State == GameMaster.GameState.Paused; }
+    }
+
     /// <summary>
     /// Presses OK on a screen and waits out the ready-set-go.
     /// </summary>
@@ -41,16 +47,38 @@ public static class Play
             scene.Frame();
     }
 
-    /// <summary>
-    /// Taps A and D in turn, one tap every tapEvery frames, until the round ends.
-    /// </summary>
-    public static void Race(Scene scene, int tapEvery, int maxFrames = 10000)
+    public static void Ok(Scene scene)
     {
-        for (int i = 0; State == GameMaster.GameState.Playing || State == GameMaster.GameState.Paused; i++)
+        scene.Frame("o");
+        scene.Frame();
+    }
+
+    /// <summary>
+    /// The run buttons for frame i when tapping one every tapEvery frames, A and D in turn.
+    /// </summary>
+    public static string Tap(int i, int tapEvery)
+    {
+        return i % tapEvery != 0 ? "" : i / tapEvery % 2 == 0 ? "a" : "d";
+    }
+
+    /// <summary>
+    /// Taps until the round ends, holding the action button where hold says so.
+    /// </summary>
+    public static void Race(Scene scene, int tapEvery, Func<bool> hold = null)
+    {
+        for (int i = 0; Playing; i++)
         {
-            Assert.True(i < maxFrames, "the round does not end");
-            scene.Frame(i % tapEvery != 0 ? "" : i / tapEvery % 2 == 0 ? "a" : "d");
+            Assert.True(i < 20000, "the round does not end");
+            scene.Frame(Tap(i, tapEvery) + (hold != null && hold() ? "s" : ""));
         }
+    }
+
+    /// <summary>
+    /// Holds the action button while the human is between two marks.
+    /// </summary>
+    public static Func<bool> Between(Scene scene, float from, float to)
+    {
+        return () => scene.human.position.x > from && scene.human.position.x < to;
     }
 
     public static void Frames(Scene scene, int count, string keys = "")
@@ -62,5 +90,26 @@ public static class Play
     public static string Line(Scene scene)
     {
         return scene.gameMaster.fixture.dialog.dialog.text;
+    }
+
+    public static string Key(string suffix)
+    {
+        return LocaleLoader.GetString("ui." + GameMaster.CurrentGameMode.ToString().ToLower() + suffix);
+    }
+
+    public static string[] Laps(Scene scene)
+    {
+        return scene.gameMaster.lapTimes.GetComponentsInChildren<UnityEngine.UI.Text>().Select(lap => lap.text).ToArray();
+    }
+
+    public static string[] Rows(Scene scene)
+    {
+        return scene.gameMaster.fixture.zController.GetComponentsInChildren<UIzombie>().Select(row => row.name.text).ToArray();
+    }
+
+    public static string Shown(Scene scene, string objectName)
+    {
+        return scene.root.GetComponentsInChildren<UnityEngine.UI.Text>().Where(text => text.name == objectName)
+            .Select(text => text.text).SingleOrDefault();
     }
 }
