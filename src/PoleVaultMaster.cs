@@ -10,7 +10,7 @@ public class PoleVaultMaster : EventMaster
 
     public float startingHeight = 4f;
     public float heightIncrement = 0.2f;
-    public float slowMotionTimeScale = 0.5f;
+    public float slowMotionTimeScale;
 
     public Transform vaultBar;
     public Transform heightAdjusters;
