@@ -337,8 +337,7 @@ public class GameMaster : MonoBehaviour
         {
             case EventMaster.EventStatus.Ended:
                 fixture.setEndgame(human);
-                lapTimes.ColorTime(RunningEvent ? human.roundTimes[currentEventMaster.currentRound] : human.GetBestTime(),
-                    human.getEndPosition());
+                lapTimes.ColorTime(UIsingleController.Result(human), human.getEndPosition());
                 CurrentGameState = GameState.EndGame;
                 break;
 

@@ -62,7 +62,7 @@ public class UIsingleController : MonoBehaviour
     /// <summary>
     /// A racer's time in this race; a jumper's mark in this attempt, or its best at the end.
     /// </summary>
-    static float Result(ZombieState player)
+    public static float Result(ZombieState player)
     {
         EventMaster master = GameMaster.instance.currentEventMaster;
         if (!GameMaster.RunningEvent && master.currentStatus == EventMaster.EventStatus.Ended)
