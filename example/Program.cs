@@ -8,7 +8,7 @@ public static class Program
     public static int Main(string[] args)
     {
         GameMaster.GameMode mode;
-        if (args.Length != 1 || !Enum.TryParse(args[0], out mode))
+        if (args.Length != 1 || !Enum.IsDefined(typeof(GameMaster.GameMode), args[0]) || !Enum.TryParse(args[0], out mode) || mode > GameMaster.GameMode.poleVault)
         {
             Console.Error.WriteLine("usage: example sprint100|hurdling110|sprint400|longJump|poleVault < keys");
             return 2;

@@ -16,6 +16,7 @@ public class GameFlowManager : MonoBehaviour
     public float countdownSeconds = 3f;
 
     GameMaster.GameState pausedState;
+    string pausedStatus;
     float pauseStart;
     float resumeAt = -1f;
 
@@ -29,6 +30,7 @@ public class GameFlowManager : MonoBehaviour
     {
         GameMaster gameMaster = GameMaster.instance;
         pausedState = GameMaster.CurrentGameState;
+        pausedStatus = statusText.text;
         GameMaster.CurrentGameState = GameMaster.GameState.Paused;
         GameMaster.isPaused = true;
         pauseStart = Time.time;
@@ -76,5 +78,6 @@ public class GameFlowManager : MonoBehaviour
         GameMaster.GetRaceMaster.pauseTime += Time.time - pauseStart;
         GameMaster.CurrentGameState = pausedState;
         GameMaster.isPaused = false;
+        statusText.text = pausedStatus;
     }
 }

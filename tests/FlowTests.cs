@@ -31,6 +31,7 @@ public class FlowTests
                 // The frame that ends the countdown moves the athletes, as frame i would have.
                 while (Play.State == GameMaster.GameState.Paused)
                     scene.Frame();
+                Assert.Equal("Go!", GameFlowManager.instance.statusText.text);
                 continue;
             }
             scene.Frame(Play.Tap(i, 4));
