@@ -160,9 +160,7 @@ public class UIdialog : MonoBehaviour
                 else
                 {
                     face.sprite = sad.sprite;
-                    // This key keeps the mode name's original case, unlike the other keys built
-                    // here.
-                    dialog.GetComponent<LocalizedText>().localeStringCode = "ui." + GameMaster.CurrentGameMode.ToString() + ".match_lose";
+                    dialog.GetComponent<LocalizedText>().localeStringCode = "ui." + GameMaster.CurrentGameMode.ToString().ToLower() + ".match_lose";
                 }
                 break;
 

@@ -231,9 +231,8 @@ public class ZombieState : MonoBehaviour
 			vaultingBehaviour = GetComponent<ZombieVault>();
 		}
 
-		// && binds tighter than ||, so the throwing-behaviour check applies only to javelin.
-		if (GameMaster.CurrentGameMode == GameMaster.GameMode.hammerThrow ||
-		    GameMaster.CurrentGameMode == GameMaster.GameMode.javelinThrow && throwingBehaviour)
+		if ((GameMaster.CurrentGameMode == GameMaster.GameMode.hammerThrow ||
+		     GameMaster.CurrentGameMode == GameMaster.GameMode.javelinThrow) && throwingBehaviour)
 		{
 			throwingBehaviour.Reset();
 		}
@@ -346,6 +345,8 @@ public class ZombieState : MonoBehaviour
 				if (throwingBehaviour)
 				{
 					throwingBehaviour.throwPower = panel.throwPowerJavelin;
+					throwingBehaviour.decelerateThrowSpeed = panel.decelerateThrowSpeed;
+					throwingBehaviour.learningCurve = panel.learningCurveRunning;
 				}
 				
 				runningBehaviour.acceleration = panel.acceleration100;
@@ -353,8 +354,7 @@ public class ZombieState : MonoBehaviour
 				
 				runningBehaviour.maxRunSpeed = panel.maxRunSpeed100;
 				runningBehaviour.accelerationCurve = panel.accelerationCurveRunning;
-				throwingBehaviour.decelerateThrowSpeed = panel.decelerateThrowSpeed;
-				throwingBehaviour.learningCurve = runningBehaviour.learningCurve = panel.learningCurveRunning;
+				runningBehaviour.learningCurve = panel.learningCurveRunning;
 				runningBehaviour.decelerationCurve = panel.decelerationCurvePenalty;
 				break;
 

@@ -80,9 +80,9 @@ public class ZombieVault : MonoBehaviour
 					{
 						startedvault = true;
 
-						// Holding advances power by one fixed step per frame; reaching 1 and then
+						// Holding fills the power over vaultPowerDuration; reaching 1 and then
 						// releasing counts as a fault.
-						vaultPowerProgress = Mathf.MoveTowards(vaultPowerProgress, 1, Time.fixedDeltaTime / vaultPowerDuration);
+						vaultPowerProgress = Mathf.MoveTowards(vaultPowerProgress, 1, Time.deltaTime / vaultPowerDuration);
 
 						vaultPower = vaultPowerCurve.Evaluate(vaultPowerProgress);
 						Log.D(vaultPowerProgress.ToString());
@@ -128,7 +128,7 @@ public class ZombieVault : MonoBehaviour
 
 				case ZombieState.VaultStage.Vault:
 
-					vaultProgress = Mathf.MoveTowards(vaultProgress, 1, Time.fixedDeltaTime / vaultDuration);
+					vaultProgress = Mathf.MoveTowards(vaultProgress, 1, Time.deltaTime / vaultDuration);
 
 					float angle = Mathf.Lerp(startAngle, endAngle, vaultProgress);
 
@@ -172,7 +172,7 @@ public class ZombieVault : MonoBehaviour
 					{
 						// Fraction of this frame's step taken before reaching the floor, so the
 						// landing x is interpolated instead of overshooting.
-						float multiplier = (targetPos.y - floorLevel) / airTravel.y;
+						float multiplier = (floorLevel - targetPos.y) / airTravel.y;
 						targetPos.x += airTravel.x * multiplier;
 						targetPos.y = floorLevel;
 						if (!myState.onFault)

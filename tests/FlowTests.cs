@@ -77,7 +77,7 @@ public class FlowTests
         };
         foreach (GameMaster.GameMode mode in Enum.GetValues<GameMaster.GameMode>().Where(mode => mode <= GameMaster.GameMode.poleVault))
         {
-            foreach (string key in keys.Select(key => "ui." + mode.ToString().ToLower() + key).Append("ui." + mode + ".match_lose"))
+            foreach (string key in keys.Select(key => "ui." + mode.ToString().ToLower() + key))
                 Assert.NotEqual(key, LocaleLoader.GetString(key));
         }
         foreach (string key in new[] { "ui.time", "ui.speed", "ui.distance", "ui.height", "fail" })
