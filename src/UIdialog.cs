@@ -116,8 +116,8 @@ public class UIdialog : MonoBehaviour
         int currentRound = GameMaster.instance.GetHumanPlayer().currentRound;
         // IndexOf gives -1 when the human player is not in the stopwatch array, and CheckPosition
         // then receives -1.
-        int whiIndex = System.Array.IndexOf(stopwatch, GameMaster.instance.GetHumanPlayer());
-        win = GameMaster.GetRaceMaster.raceRounds.CheckPosition(GameMaster.instance.GetHumanPlayer().currentRound, whiIndex);
+        int humanIndex = System.Array.IndexOf(stopwatch, GameMaster.instance.GetHumanPlayer());
+        win = GameMaster.GetRaceMaster.raceRounds.CheckPosition(GameMaster.instance.GetHumanPlayer().currentRound, humanIndex);
 
         dialog.fontSize = 50;
         // The notification appears only after a loss past the first round.
@@ -219,8 +219,8 @@ public class UIdialog : MonoBehaviour
     /// </summary>
     public void SetEndMatchDialog(ZombieState[] stopwatch)
     {
-        int whiIndex = System.Array.IndexOf(stopwatch, GameMaster.instance.GetHumanPlayer());
-        win = GameMaster.GetRaceMaster.raceRounds.CheckPosition(GameMaster.instance.GetHumanPlayer().currentRound, whiIndex);
+        int humanIndex = System.Array.IndexOf(stopwatch, GameMaster.instance.GetHumanPlayer());
+        win = GameMaster.GetRaceMaster.raceRounds.CheckPosition(GameMaster.instance.GetHumanPlayer().currentRound, humanIndex);
 
         if (win)
         {
@@ -228,11 +228,11 @@ public class UIdialog : MonoBehaviour
             face.sprite = happy.sprite;
             notification.SetActive(false);
 
-            if (whiIndex == 0)
+            if (humanIndex == 0)
             {
                 dialog.GetComponent<LocalizedText>().localeStringCode = "ui."+GameMaster.CurrentGameMode.ToString().ToLower() + ".match_win.gold";
             }
-            else if (whiIndex == 1)
+            else if (humanIndex == 1)
             {
                 dialog.GetComponent<LocalizedText>().localeStringCode = "ui."+GameMaster.CurrentGameMode.ToString().ToLower() + ".match_win.silver";
             }
