@@ -509,27 +509,26 @@ public class RaceMaster : EventMaster
         bool isFirstZombie = false;
         bool isSecondZombie = false;
 
-        // Despite their names, these values are X positions where racers are placed, not times.
-        int hurdlingWinningTime = 0;
-        int hurdlingPerderTime = 0;
-        int hurdlingMenosTiempo = 0;
+        int firstX = 0;
+        int middleX = 0;
+        int lastX = 0;
 
         switch (gameMaster.currentGameMode)
         {
             case GameMaster.GameMode.hurdling110:
-                hurdlingWinningTime = 110; //110m
-                hurdlingPerderTime = 100;// 100m
-                hurdlingMenosTiempo = 90;//90m
+                firstX = 110; //110m
+                middleX = 100;// 100m
+                lastX = 90;//90m
                 break;
             case GameMaster.GameMode.sprint100:
-                hurdlingWinningTime = 100; //100m
-                hurdlingPerderTime = 95;// 95m
-                hurdlingMenosTiempo = 90;//90m
+                firstX = 100; //100m
+                middleX = 95;// 95m
+                lastX = 90;//90m
                 break;
             case GameMaster.GameMode.sprint400:
-                hurdlingWinningTime = 401; //401m
-                hurdlingPerderTime = 390;// 390m
-                hurdlingMenosTiempo = 380;//380m
+                firstX = 401; //401m
+                middleX = 390;// 390m
+                lastX = 380;//380m
                 break;
             default:
                 break;
@@ -548,11 +547,11 @@ public class RaceMaster : EventMaster
                 {
                     if (players[i].AIControlled == true)
                     {
-                        players[i].transform.position = new Vector2(hurdlingMenosTiempo, players[i].transform.position.y);
+                        players[i].transform.position = new Vector2(lastX, players[i].transform.position.y);
                     }
                     else
                     {
-                        players[i].transform.position = new Vector2(hurdlingWinningTime, players[i].transform.position.y);
+                        players[i].transform.position = new Vector2(firstX, players[i].transform.position.y);
                     }
                 }
                 break;
@@ -564,17 +563,17 @@ public class RaceMaster : EventMaster
                     {
                         if (isFirstZombie == false)
                         {
-                            players[i].transform.position = new Vector2(hurdlingWinningTime, players[i].transform.position.y);
+                            players[i].transform.position = new Vector2(firstX, players[i].transform.position.y);
                             isFirstZombie = true;
                         }
                         else
                         {
-                            players[i].transform.position = new Vector2(hurdlingMenosTiempo, players[i].transform.position.y);
+                            players[i].transform.position = new Vector2(lastX, players[i].transform.position.y);
                         }
                     }
                     else
                     {
-                        players[i].transform.position = new Vector2(hurdlingPerderTime, players[i].transform.position.y);
+                        players[i].transform.position = new Vector2(middleX, players[i].transform.position.y);
                     }
                 }
                 break;
@@ -586,21 +585,21 @@ public class RaceMaster : EventMaster
                     {
                         if (isFirstZombie == false)
                         {
-                            players[i].transform.position = new Vector2(hurdlingWinningTime, players[i].transform.position.y);
+                            players[i].transform.position = new Vector2(firstX, players[i].transform.position.y);
                             isFirstZombie = true;
                         }else if (isSecondZombie == false)
                         {
-                            players[i].transform.position = new Vector2(hurdlingWinningTime, players[i].transform.position.y);
+                            players[i].transform.position = new Vector2(firstX, players[i].transform.position.y);
                             isSecondZombie = true;
                         }
                         else
                         {
-                            players[i].transform.position = new Vector2(hurdlingMenosTiempo, players[i].transform.position.y);
+                            players[i].transform.position = new Vector2(lastX, players[i].transform.position.y);
                         }
                     }
                     else
                     {
-                        players[i].transform.position = new Vector2(hurdlingPerderTime, players[i].transform.position.y);
+                        players[i].transform.position = new Vector2(middleX, players[i].transform.position.y);
                     }
                 }
                 break;
@@ -610,11 +609,11 @@ public class RaceMaster : EventMaster
                 {
                     if (players[i].AIControlled == true)
                     {
-                        players[i].transform.position = new Vector2(hurdlingWinningTime, players[i].transform.position.y);
+                        players[i].transform.position = new Vector2(firstX, players[i].transform.position.y);
                     }
                     else
                     {
-                        players[i].transform.position = new Vector2(hurdlingMenosTiempo, players[i].transform.position.y);
+                        players[i].transform.position = new Vector2(lastX, players[i].transform.position.y);
                     }
                 }
                 break;
